@@ -1,0 +1,8 @@
+/// <summary>
+/// Values follow Android activity result codes, where OK is -1, not 0.
+/// </summary>
+public enum AdroidActivityResultCodes{
+	RESULT_OK = -1,
+	RESULT_CANCELED = 0,
+	RESULT_FIRST_USER = 1
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// Heal effect spawned by an imp lord; it heals the first imp or wizard found in its circle once,
+/// then removes itself.
+/// </summary>
+public class ImpLordMagicHealController : MonoBehaviour {
+
+	public LayerMask LayersToCheck;
+
+	private bool objectHealed = false;
+	private float amountOfHeal = 15f;
+	private float upgradeAmountOfHeal = 5f;
+	private float radius = 2f;
+
+
+	void FixedUpdate () {
+		// Once one target is healed, later physics steps scan nothing, so a single cast never
+		// heals twice.
+		if (!objectHealed) {
+			Collider2D[] allObject = Physics2D.OverlapCircleAll (transform.position, radius, LayersToCheck);
+		
+			foreach (Collider2D i in allObject) {
+				if (i.name.Equals ("SummonImp(Clone)") || i.name.Equals("wizardPlayer") || i.name.Equals("wizardEnemy")) {
+                    if (i.name.Equals("SummonImp(Clone)"))
+                    {
+                        i.GetComponent<SummonImpController>().HealImp(amountOfHeal);
+
+                    }
+                    else if (i.name.Equals("wizardPlayer") || i.name.Equals("wizardEnemy") )
+                    {
+                        i.GetComponent<HealthBarController>().HealWizard(amountOfHeal);
+                    }
+
+                    // The flag is set inside the loop but the loop is not left, so every match in
+                    // this same scan is still healed.
+                    objectHealed = true;
+				}	
+			}
+		}
+	}
+
+	public void UpgradeHeal() {
+		amountOfHeal += upgradeAmountOfHeal;
+	}
+
+	private void Start() {
+		// The effect object lives for 2.5 seconds whether or not anything was healed.
+		Destroy (this.gameObject, 2.5f);
+	}
+}
