@@ -15,13 +15,13 @@ public class BackgroundController : MonoBehaviour
 
     void Update()
     {
-        // Only PREPARE and RELEASED change the flag. Any other state leaves the animator as it
-        // was. A WizardPlayerController must exist in the scene.
+        // PREPARE raises the black layer and any other state lifts it, so it goes once a spell is
+        // found or the drawing fails. A WizardPlayerController must exist in the scene.
         if (wizardPlayerController.castingState == CastingState.PREPARE)
         {
             animatorBackground.SetBool("prepareCastingState", true);
         }
-        else if (wizardPlayerController.castingState == CastingState.RELEASED)
+        else
         {
             animatorBackground.SetBool("prepareCastingState", false);
         }
