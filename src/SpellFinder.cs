@@ -17,7 +17,7 @@ public class SpellFinder
 		}
 		if (spellsPatterns == null)
 		{
-			spellsPatterns = createSpellsPatterns();
+			spellsPatterns = SpellTrails.spellTrailsDictionary;
 		}
 		
 		List<Vector3> touchTrackingTransformed =transformAbsoluteCordinationSystem(touchTracking);
@@ -61,7 +61,8 @@ public class SpellFinder
 				continue;
 			}
 			
-			if(!endOfTrack){
+			bool stepToNextPoint = !endOfTrack;
+			if(stepToNextPoint){
 				k++;
 			}
 			// Once the last pattern point is reached, the final check is against that point alone.
@@ -73,7 +74,8 @@ public class SpellFinder
 				break;
 			}
 			
-			if(!endOfTrack){
+			// The step onto the last point counts too, so a 3 point pattern can reach 99.
+			if(stepToNextPoint){
 				similarityToTemplate+=similarityToCastSpell;
 			}
 		}

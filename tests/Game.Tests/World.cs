@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,9 +31,24 @@ namespace Game.Tests
             return AddGameControl();
         }
 
+        /// <summary>Level1 with the enemy wizard holding back; no frame has run yet.</summary>
+        public static DuelScene Duel()
+        {
+            Reset();
+            DuelScene scene = DuelScene.Build();
+            scene.Ai.chanceToPrepareSpell = 1;
+            return scene;
+        }
+
         public static void Run(float seconds, float frame = 0.02f)
         {
             for (float t = 0; t < seconds; t += frame) EngineHost.RunFrame(frame);
         }
+
+        public static T[] All<T>() where T : UnityEngine.Object => (T[])UnityEngine.Object.FindObjectsOfType(typeof(T));
+
+        public static GameObject Named(string name) => GameObject.Find(name);
+
+        public static float Health(MonoBehaviour wizard) => wizard.GetComponent<HealthBarController>().GetHealth();
     }
 }

@@ -1,0 +1,1 @@
+DuelScene.Build();
