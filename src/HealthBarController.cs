@@ -69,7 +69,7 @@ public class HealthBarController : MonoBehaviour {
 	/// </summary>
 	public void Damage(float damage){
 		if (!dead) {
-			if(health - damage < 0){
+			if(health - damage <= 0){
 				damage = health;
 				dead = true;
 			}

@@ -227,7 +227,7 @@ public class DuelScene
         towerController.wizard = wizard;
         towerController.pointsOfSpawns = new[] { Make("FirePoint", tower.transform).transform, Make("FirePoint", tower.transform).transform };
         towerController.BurningEffect = Prefab("TowerUnderFireEffect");
-        towerController.BurningEffect.AddComponent<FireTowerParticles>().listOfEffectsToSortLayer = new ParticleSystem[0];
+        towerController.BurningEffect.AddComponent<FireTowerParticles>().listOfEffectsToSortLayer = new[] { Particles("Smoke", towerController.BurningEffect.transform) };
         towerController.towerDamageEffect = Prefab("TowerDamageEffect");
         towerController.towerDamageEffect.AddComponent<TowerDamageEffectController>();
         towerController.ExplosionEffect = Prefab("Explosion");

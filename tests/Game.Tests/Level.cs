@@ -1,0 +1,59 @@
+using UnityEngine;
+using UnityEngine.UI;
+using static DuelScene;
+
+namespace Game.Tests
+{
+    /// <summary>Objects of a level beyond the duel itself, as the level's scene holds them.</summary>
+    public static class Level
+    {
+        public static AudioClip[] Music()
+        {
+            GameObject player = Make("MainAudio");
+            player.AddComponent<AudioSource>();
+            AudioClip[] clips = { new AudioClip(), new AudioClip() };
+            player.AddComponent<MainAudioController>().AmbientClips = clips;
+            return clips;
+        }
+
+        public static CameraEndLevelController EndOfLevel(DuelScene scene)
+        {
+            CameraEndLevelController end = scene.Camera.gameObject.AddComponent<CameraEndLevelController>();
+            end.CameraAnimator = scene.Camera.gameObject.AddComponent<Animator>();
+            end.CameraAnimator.enabled = false;
+            end.TransitionAnimator = Make("Transition").AddComponent<Animator>();
+            end.TransitionAnimator.gameObject.SetActive(false);
+            end.EffectContainer = Make("EffectContainer").transform;
+            end.WinEndGameEffect = Make("WinEndGameEffect");
+            GameObject gold = Ui("GoldCounter");
+            gold.AddComponent<Text>();
+            gold.AddComponent<GuiGoldController>();
+            end.GuiGoldCounterIndex = gold.AddComponent<GuiGoldCounterIndex>();
+            return end;
+        }
+
+        public static GoldCoinController Coin(CameraEndLevelController end, int index)
+        {
+            GameObject coin = Make("GoldCoin", Make("Coin").transform);
+            coin.AddComponent<Animator>();
+            coin.AddComponent<BoxCollider2D>().isTrigger = true;
+            GoldCoinController controller = coin.AddComponent<GoldCoinController>();
+            controller.GuiGoldController = end.GuiGoldCounterIndex.GetComponent<GuiGoldController>();
+            controller.IndexOfGoldToGain = index;
+            controller.EffectOnGain = Particles("GainEffect", coin.transform).gameObject;
+            controller.EffectOnGain.GetComponent<ParticleSystem>().duration = 1;
+            controller.EffectOnGain.SetActive(false);
+            return controller;
+        }
+
+        /// <summary>A tale, waiting inactive as the level's scene holds it.</summary>
+        public static GameObject Tale(int number)
+        {
+            GameObject tale = Ui("Tale");
+            tale.SetActive(false);
+            tale.AddComponent<Animator>();
+            tale.AddComponent<StoryTaleController>().TaleNumber = number;
+            return tale;
+        }
+    }
+}
