@@ -14,7 +14,7 @@ public class ButtonSpellController : MonoBehaviour {
 		// other buttons until HideDescription turns them back on.
 		instantiatedDescription.GetComponent<RectTransform>().SetParent(cansvasTransform);
 		instantiatedDescription.GetComponent<RectTransform>().localPosition = Vector3.zero;
-		instantiatedDescription.GetComponent<SpellDescriptionController>().SetUpDescription(spellName, SpellDescription);
+		instantiatedDescription.GetComponent<SpellDescriptionController>().SetUpDescription(spellName, SpellsDescriptions.spellsDescriptions[spellName]);
 		SceneUpgradeSpellController.instance.SetDescriptionShow(instantiatedDescription);
 		SceneUpgradeSpellController.instance.SetInteractableButtons(false);
 		ButtonAudioSource.Play();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 using System;
 
 public class SpellBookController : MonoBehaviour {
@@ -16,8 +17,8 @@ public class SpellBookController : MonoBehaviour {
 
 	void Start () {
 		animatorSpellBook = GetComponent<Animator>();
-		// Creates the dictionary of spell patterns
-		spellsPatterns = createSpellsPatterns();
+		// Creates the dictionary of spell patterns, the same ones SpellFinder matches
+		spellsPatterns = SpellTrails.spellTrailsDictionary.ToDictionary(pattern => pattern.Value, pattern => pattern.Key);
 		OpenBook();
 	}
 	// Plays animation
