@@ -51,6 +51,8 @@ public class DuelScene
         trail.AddComponent<TrailRenderer>();
         cameraObject.AddComponent<SpecialEffectsScript>().trailPrefab = trail;
 
+        Ui("Canvas");
+        EngineHost.AddResource("WinEndGameEffect", Prefab("WinEndGameEffect", true));
         Ui("WizardLevelLabel").AddComponent<Text>();
         PlayerCooldowns = Cooldowns("PlayerCounterCooldownSpell");
         EnemyCooldowns = Cooldowns("EnemyCounterCooldownSpell");
@@ -210,8 +212,12 @@ public class DuelScene
         health.healthDecreaseEffect.AddComponent<Animation>();
         health.EffectWin = Make("EffectWin", wizard.transform);
         health.EffectWin.SetActive(false);
-        health.endGameHandler = Make("EndGame");
-        health.endGameHandler.SetActive(false);
+        // The player's defeat has its end in the scene; a victory loads it from Resources.
+        if (!victoryIfNoHealth)
+        {
+            health.endGameHandler = Make("LoseEndGameEffect");
+            health.endGameHandler.SetActive(false);
+        }
         health.wizardWinnerAnimator = winner;
         health.VictoryIfNoHealth = victoryIfNoHealth;
     }

@@ -14,14 +14,13 @@ namespace UnityEngine
         public string stateName = "";
 
         public void SetBool(string name, bool value) => parameters[name] = value;
-        /// <summary>A trigger reads as a bool that stays set until the host resets it.</summary>
+        /// <summary>A trigger reads as a bool that stays set, for the host to see.</summary>
         public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters[name] = false;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
+        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(stateName);
     }
 
@@ -66,7 +65,7 @@ namespace UnityEngine
         public float orthographicSize = 5, fieldOfView = 60;
         public bool isOrthoGraphic = true;
 
-        public static Camera main => Scene.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
+        public static Camera main => Scene.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
 
         /// <summary>For an orthographic camera: the screen's height spans twice orthographicSize.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position)

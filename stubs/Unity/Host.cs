@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Active() => objects.Where(go => go.InScene && go.activeInHierarchy).ToList();
 
         internal static IEnumerable<Object> FindObjectsOfType(Type type) =>
-            Active().SelectMany(go => go.components).Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled));
+            Active().SelectMany(go => go.components).Where(type.IsInstanceOfType);
 
         internal static bool Call(MonoBehaviour behaviour, string name, object argument = null)
         {
@@ -85,7 +85,6 @@ namespace UnityEngine
             copy.name = source.name + "(Clone)";
             copy.transform.localPosition = position ?? source.transform.position;
             copy.transform.localRotation = rotation ?? source.transform.rotation;
-            copy.transform.localScale = source.transform.localScale;
             Wake(copy);
             return copies[original];
         }

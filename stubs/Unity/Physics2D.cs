@@ -6,10 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Collider2D : Behaviour
-    {
-        public bool isTrigger;
-    }
+    public class Collider2D : Behaviour { }
 
     public class BoxCollider2D : Collider2D { }
 

@@ -36,7 +36,7 @@ namespace Game.Tests
         {
             GameObject coin = Make("GoldCoin", Make("Coin").transform);
             coin.AddComponent<Animator>();
-            coin.AddComponent<BoxCollider2D>().isTrigger = true;
+            coin.AddComponent<BoxCollider2D>();
             GoldCoinController controller = coin.AddComponent<GoldCoinController>();
             controller.GuiGoldController = end.GuiGoldCounterIndex.GetComponent<GuiGoldController>();
             controller.IndexOfGoldToGain = index;

@@ -11,7 +11,7 @@ namespace Game.Tests
     {
         private static ButtonPauseController PauseMenu()
         {
-            GameObject button = Ui("ButtonPause", Ui("Canvas").transform);
+            GameObject button = Ui("ButtonPause", World.Named("Canvas").transform);
             button.AddComponent<Animator>();
             ButtonPauseController pause = button.AddComponent<ButtonPauseController>();
             pause.buttonsList = new[] { Ui("ButtonRetry").AddComponent<Animator>(), Ui("ButtonMap").AddComponent<Animator>() };

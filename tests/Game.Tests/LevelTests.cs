@@ -46,7 +46,9 @@ namespace Game.Tests
             Assert.True(scene.Control.VictoryOfThePlayer);
             Assert.True(scene.Enemy.GetComponent<Animator>().GetBool("DeadOfWizard"));
             Assert.True(scene.Player.GetComponent<Animator>().GetBool("WinOfWizard"));
-            Assert.True(scene.Enemy.GetComponent<HealthBarController>().endGameHandler.activeSelf);
+            GameObject win = scene.Enemy.GetComponent<HealthBarController>().endGameHandler;
+            Assert.True(win.activeSelf && win.name == "WinEndGameEffect(Clone)");
+            Assert.Same(World.Named("Canvas").transform, win.transform.parent);
             Assert.NotEmpty(scene.EnemyTower.GetComponentsInChildren<ExplosionController>());
             scene.EnemyTower.DamageTowerWizard(10);
             Assert.Equal(0, scene.EnemyTower.TowerShatterController.shatteredPartially);

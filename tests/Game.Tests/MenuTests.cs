@@ -16,13 +16,19 @@ namespace Game.Tests
             return go;
         }
 
-        [Fact]
-        public void TheIntroShowsItsPartsByTimeThenOpensTheMainScene()
+        private static MainCameraScript Intro()
         {
             World.NewGame();
             MainCameraScript intro = Make("Main Camera").AddComponent<MainCameraScript>();
             intro.startingFireBall = Hidden("StartingFireBall");
             intro.EndIntro = Hidden("EndIntro");
+            return intro;
+        }
+
+        [Fact]
+        public void TheIntroShowsItsPartsByTimeThenOpensTheMainScene()
+        {
+            MainCameraScript intro = Intro();
 
             World.Run(1.1f);
             Assert.True(intro.startingFireBall.activeSelf);
@@ -37,10 +43,7 @@ namespace Game.Tests
         [Fact]
         public void ATouchJumpsToTheEndOfTheIntro()
         {
-            World.NewGame();
-            MainCameraScript intro = Make("Main Camera").AddComponent<MainCameraScript>();
-            intro.startingFireBall = Hidden("StartingFireBall");
-            intro.EndIntro = Hidden("EndIntro");
+            MainCameraScript intro = Intro();
             EngineHost.RunFrame();
 
             EngineHost.SetTouches(Finger(TouchPhase.Began, Vector2.zero));

@@ -33,7 +33,6 @@ namespace Game.Tests
         public void AnInLevelTutorialComesWithItsStatePausesAndLeadsToTheNext()
         {
             DuelScene scene = World.Duel();
-            Ui("Canvas");
             Listener(3, TutorialPrefab(3, true, TutorialPrefab(4, true)));
             EngineHost.RunFrame();
 
