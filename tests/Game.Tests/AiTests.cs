@@ -105,10 +105,7 @@ namespace Game.Tests
             GameObject prefab = Spells.SummonImp(scene);
             GameObject imp = prefab.GetComponent<SummonImpController>().prepareSpell(prefab, scene.Enemy.GetWizard());
             SummonImpController controller = imp.GetComponent<SummonImpController>();
-            GameObject ground = Make("Ground");
-            ground.layer = scene.GroundLayer;
-            ground.AddComponent<BoxCollider2D>();
-            ground.transform.position = controller.GroundCheckPosition.position;
+            Spells.Ground(scene, controller.GroundCheckPosition.position);
             GameObject trap = Make("Trap");
             trap.layer = Layer("TrapLayer");
             trap.AddComponent<BoxCollider2D>();

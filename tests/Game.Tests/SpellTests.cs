@@ -79,8 +79,7 @@ namespace Game.Tests
             Spells.ThunderBolt(scene);
             scene.Control.GetSpellData("ThunderBolt").spellLevel = 3;
             EngineHost.RunFrame();
-            GameObject ground = Make("Ground");
-            ground.layer = scene.GroundLayer;
+            GameObject ground = Spells.Ground(scene, new Vector3(0, -4, 0));
 
             scene.CastSpell("ThunderBolt", scene.Enemy.transform.position);
             ThunderBoltController bolt = World.All<ThunderBoltController>().Single();
@@ -171,7 +170,7 @@ namespace Game.Tests
             scene.CastSpell("SummonImp", scene.Enemy.transform.position);
             SummonImpController imp = World.All<SummonImpController>().Single();
             Assert.Equal((Color)new Color32(186, 73, 0, 255), imp.spriteRenderer.color);
-            Ground(scene, imp.GroundCheckPosition.position);
+            Spells.Ground(scene, imp.GroundCheckPosition.position);
             World.Run(2.3f);
             Assert.True(imp.impAnimator.GetBool("IsMoving"));
             Assert.Equal(new Vector2(3.5f, 6), imp.rigidbody2D.velocity);
@@ -204,7 +203,7 @@ namespace Game.Tests
             EngineHost.RunFrame();
             scene.CastSpell("SummonImp", scene.Enemy.transform.position);
             SummonImpController imp = World.All<SummonImpController>().Single();
-            Ground(scene, imp.GroundCheckPosition.position);
+            Spells.Ground(scene, imp.GroundCheckPosition.position);
 
             scene.CastSpell("ImpLord", imp.transform.position);
             ImpLordController lord = World.All<ImpLordController>().Single();
@@ -326,14 +325,6 @@ namespace Game.Tests
 
             Assert.Equal(new[] { "FireBall" }, tree.Where(s => s.spellLevel > 0).Select(s => s.spellName));
             Assert.Equal(new[] { 1, 8, 10 }, tree.Single(s => s.spellName == "MagicBarrier").requiredExperienceToNextLevel);
-        }
-
-        private static void Ground(DuelScene scene, Vector3 position)
-        {
-            GameObject ground = Make("Ground");
-            ground.layer = scene.GroundLayer;
-            ground.AddComponent<BoxCollider2D>();
-            ground.transform.position = position;
         }
     }
 }

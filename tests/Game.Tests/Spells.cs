@@ -157,6 +157,16 @@ namespace Game.Tests
             return ball;
         }
 
+        /// <summary>Ground at a point, where a ground check finds it.</summary>
+        public static GameObject Ground(DuelScene scene, Vector3 position)
+        {
+            GameObject ground = Make("Ground");
+            ground.layer = scene.GroundLayer;
+            ground.AddComponent<BoxCollider2D>();
+            ground.transform.position = position;
+            return ground;
+        }
+
         private static GameObject Added(DuelScene scene, GameObject spell)
         {
             scene.AddSpell(spell);
