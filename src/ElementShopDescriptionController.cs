@@ -36,8 +36,11 @@ public class ElementShopDescriptionController: MonoBehaviour
 
 	public void EquipItem()
 	{
-		itemController.EquipItem();
-		GameControl.instance.SaveWizardGameData();
+		if(shopElementData.bought)
+		{
+			itemController.EquipItem();
+			GameControl.instance.SaveWizardGameData();
+		}
 	}
 
 	public void UnequipItem()

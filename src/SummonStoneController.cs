@@ -72,7 +72,7 @@ public class SummonStoneController : MonoBehaviour, SpellController {
         {
             collidedGameObject.GetComponent<WizardPlayerController>().DamageWizard(damage);
         }
-        else if (collidedGameObject.name.StartsWith("towerWizard"))
+        else if (collidedGameObject.name.StartsWith("TowerWizard"))
         {
             collidedGameObject.GetComponent<TowerController>().DamageTowerWizard(damage);
         }

@@ -86,8 +86,13 @@ namespace Game.Tests
             GameControl control = World.NewGame();
             ItemController[] items = Shop(out ElementShopDescriptionController description);
             SpriteRenderer hat = items[0].wizardSlotController.GetComponent<SpriteRenderer>();
+            items[1].GetComponent<ButtonShopElementController>().ShowElement();
+            description.EquipItem();
             Assert.Null(hat.sprite);
+            Assert.False(control.FindShopElementData("HatRed").equipped);
+            Assert.False(File.Exists(Application.persistentDataPath + "/playerWizardData.dat"));
 
+            control.FindShopElementData("HatBlue").bought = control.FindShopElementData("HatRed").bought = true;
             items[0].GetComponent<ButtonShopElementController>().ShowElement();
             description.EquipItem();
             items[1].GetComponent<ButtonShopElementController>().ShowElement();

@@ -150,7 +150,7 @@ namespace Game.Tests
 
             stone.rigidbody2D.velocity = new Vector2(0, -4);
             for (int hit = 0; hit < 4; hit++)
-                Hit(stone.gameObject, scene.Enemy.gameObject);
+                Hit(stone.gameObject, hit < 3 ? scene.Enemy.gameObject : scene.EnemyTower.gameObject);
 
             Assert.Equal(20, World.Health(scene.Enemy));
             Assert.False(stone.collider2D.enabled);
