@@ -46,6 +46,30 @@ namespace Game.Tests
             return controller;
         }
 
+        /// <summary>Level1 whose end effects, the win's and the loss's, hold a Loader of the scene after
+        /// the level.</summary>
+        public static DuelScene Level1WithItsEnd()
+        {
+            DuelScene scene = DuelScene.Build();
+            scene.Ai.chanceToPrepareSpell = 1;
+            ((GameObject)Resources.Load("WinEndGameEffect")).AddComponent<Loader>().scene = "EndLevel";
+            scene.Player.GetComponent<HealthBarController>().endGameHandler.AddComponent<Loader>().scene = "EndLevel";
+            return scene;
+        }
+
+        /// <summary>The scene after a level: its texts, the level-up notification waiting inactive, and
+        /// the buttons to the map and to the level again.</summary>
+        public static void AfterLevel()
+        {
+            EndLevelController end = Ui("EndLevel").AddComponent<EndLevelController>();
+            end.LevelTimeText = Ui("Time").AddComponent<Text>();
+            end.LevelPointsText = Ui("Points").AddComponent<Text>();
+            end.BestScoreText = Ui("BestScore").AddComponent<Text>();
+            end.LevelUpNotification = TutorialTests.Notification();
+            end.LevelUpNotification.SetActive(false);
+            Ui("Buttons").AddComponent<ButtonPauseController>();
+        }
+
         /// <summary>A tale, waiting inactive as the level's scene holds it.</summary>
         public static GameObject Tale(int number)
         {

@@ -127,6 +127,69 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWinIsRecordedLevelsTheWizardUpAndOpensTheNextLevelWhileALossOnlyAddsExperience()
+        {
+            World.Reset();
+            DuelScene scene = Level.Level1WithItsEnd();
+            GameControl control = scene.Control;
+            Level.Music();
+            EngineHost.SetLevel("EndLevel", Level.AfterLevel);
+            EngineHost.SetLevel("ChoiceLevel", () => MenuTests.Map());
+            EngineHost.SetLevel("Level1", () => scene = Level.Level1WithItsEnd());
+            control.WizardLevel = 4;
+            control.Experience = 1700;
+            EngineHost.RunFrame();
+
+            scene.CastSpell("FireBall", scene.Enemy.transform.position);
+            Hit(World.All<FireBallController>().Single().gameObject, scene.Enemy.gameObject);
+            scene.Enemy.DamageWizard(85);
+            World.Run(16);
+            EndLevelController end = World.All<EndLevelController>().Single();
+            Assert.Equal(((int)control.GetTimePassedOfActualLevel()).ToString(), end.LevelTimeText.text);
+            Assert.Equal(new[] { "115", "115" }, new[] { end.LevelPointsText.text, end.BestScoreText.text });
+            Assert.Equal(115, control.WizardLevelData[0].actucalBestlevelScore);
+            Assert.Equal((1815, 5, 1), (control.Experience, control.WizardLevel, control.WizardSpellPoints));
+            Assert.True(end.LevelUpNotification.activeSelf);
+
+            World.All<ButtonPauseController>().Single().LoadChoiceLevelScene();
+            World.Run(0.1f);
+            LevelActivator map = World.All<LevelActivator>().Single();
+            Assert.True(control.WizardLevelData[0].isComplete);
+            World.All<PathTriangleStepController>().Single().NextStep();
+            map.ButtonsControllers[1].SetActiveLevel();
+            Assert.True(control.WizardLevelData[1].available);
+
+            Application.LoadLevel("Level1");
+            World.Run(0.1f);
+            scene.CastSpell("FireBall", scene.Enemy.transform.position);
+            World.Run(3);
+            scene.CastSpell("FireBall", scene.Enemy.transform.position);
+            scene.Player.DamageWizard(100);
+            World.Run(16);
+            end = World.All<EndLevelController>().Single();
+            Assert.Equal(new[] { "200", "115" }, new[] { end.LevelPointsText.text, end.BestScoreText.text });
+            Assert.False(control.LevelComplete);
+            Assert.Equal((2015, 5, 1), (control.Experience, control.WizardLevel, control.WizardSpellPoints));
+            Assert.False(end.LevelUpNotification.activeSelf);
+            EngineHost.Reset();
+            Assert.Equal(2015, World.AddGameControl().Experience);
+        }
+
+        [Fact]
+        public void OneLevelsPointsMayRaiseSeveralWizardLevelsUpToTheLast()
+        {
+            GameControl control = World.NewGame();
+            control.WizardLevel = 19;
+            control.Experience = 24000;
+            control.ActualExperience = 1000;
+            Level.AfterLevel();
+
+            EngineHost.RunFrame();
+
+            Assert.Equal((25000, 21, 2), (control.Experience, control.WizardLevel, control.WizardSpellPoints));
+        }
+
+        [Fact]
         public void TheTaleComesAfterTheEnemyDiesPausesAndIsShownOnce()
         {
             DuelScene scene = World.Duel();

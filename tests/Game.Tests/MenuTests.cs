@@ -112,12 +112,9 @@ namespace Game.Tests
             return controller;
         }
 
-        [Fact]
-        public void AfterACompletedLevelTheMapShowsThePathOnceAndUnlocksTheNextLevel()
+        /// <summary>The level map (ChoiceLevel): Level1 and Level2 with one step of the path between them.</summary>
+        internal static LevelActivator Map()
         {
-            GameControl control = World.NewGame();
-            control.LevelComplete = true;
-            control.GameSettings.soundFx = 0.5f;
             ButtonLevelController level2 = LevelButton("Level2", 2260);
             PathTriangleStepController step = Ui("Step").AddComponent<PathTriangleStepController>();
             step.gameObject.AddComponent<Animator>();
@@ -130,6 +127,18 @@ namespace Game.Tests
             map.ButtonsControllers = new[] { level1, level2 };
             map.PositionToShowMap = (RectTransform)Ui("MapStart").transform;
             map.ModalBackgroundWhileAnimationPath = Hidden("ModalBackgroundWhileAnimationPath");
+            return map;
+        }
+
+        [Fact]
+        public void AfterACompletedLevelTheMapShowsThePathOnceAndUnlocksTheNextLevel()
+        {
+            GameControl control = World.NewGame();
+            control.LevelComplete = true;
+            control.GameSettings.soundFx = 0.5f;
+            LevelActivator map = Map();
+            ButtonLevelController level1 = map.ButtonsControllers[0], level2 = map.ButtonsControllers[1];
+            PathTriangleStepController step = World.All<PathTriangleStepController>().Single();
             EngineHost.RunFrame();
 
             Assert.Equal(0.1f, map.ChoiceLevelScrollBar.value, 4);

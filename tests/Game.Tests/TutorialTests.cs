@@ -122,7 +122,7 @@ namespace Game.Tests
             Assert.True(none == null);
         }
 
-        private static GameObject Notification()
+        internal static GameObject Notification()
         {
             GameObject notification = Ui("Notification");
             notification.AddComponent<Animator>();
