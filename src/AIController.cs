@@ -334,8 +334,8 @@ public class AIController : MonoBehaviour
                         if (!imp.GetComponent<SummonImpController>().IsImpLord())
                         {
                             float randomImp = UnityEngine.Random.Range(0.01f, 1f);
-                            // Keeps the non-lord imp with the highest draw; if every imp is a
-                            // lord, chosenImp stays null and the next line throws.
+                            // Keeps the non-lord imp with the highest draw; a lord loses the
+                            // enemy imp tag, so it is not listed here.
                             if (maxRandom <= randomImp)
                             {
                                 chosenImp = imp;

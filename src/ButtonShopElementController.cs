@@ -18,10 +18,9 @@ public class ButtonShopElementController: MonoBehaviour
 
 	public void ShowAllElements()
 	{
-		// Runs before buttonPressed is set, so this button's own element is hidden and the next
-		// one gets the Hide trigger.
-		HideNextButtonShopElement();
+		// Set first, so this button's own element stays shown and the next one is not hidden.
 		buttonPressed = true;
+		HideNextButtonShopElement();
 	}
 
 	public void ShowElement()

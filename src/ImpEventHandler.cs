@@ -79,8 +79,8 @@ public class ImpEventHandler : MonoBehaviour {
 	public void PlayAudioWithChance(int indexAudio){
 		// Plays in about 5 percent of calls.
 		if (Random.Range (0f, 1f) > tresholdForAudio) {
-			// Volume is multiplied on every play, so repeated plays compound the setting.
-			audioController.AudioToPlay [indexAudio].volume *= GameControl.instance.GameSettings.soundFx;
+			// Volume is set to the effects setting on every play, so repeated plays keep it.
+			audioController.AudioToPlay [indexAudio].volume = GameControl.instance.GameSettings.soundFx;
 			audioController.AudioToPlay[indexAudio].Play ();
 		}
 	}

@@ -12,7 +12,7 @@ public class PinchZoom : MonoBehaviour
 	public float maxXCamera = 16f;
 	public float maxXLeftCamera = -7f;
 	public float maxYCamera = 6f;
-	public float maxYDownCamera = 6f;
+	public float maxYDownCamera = -6f;
 
 	private float correctionFactor;
 

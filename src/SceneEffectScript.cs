@@ -107,7 +107,7 @@ public class SceneEffectScript : MonoBehaviour {
                         }
                     }
                 }
-                else if (myTouch.phase == TouchPhase.Ended && Input.touchCount == 1)
+                else if ((myTouch.phase == TouchPhase.Ended || myTouch.phase == TouchPhase.Canceled) && Input.touchCount == 1)
                 {
                     Vector3 wp = Camera.main.ScreenToWorldPoint(myTouch.position);
                     registerSpellPositions.Add(wp);

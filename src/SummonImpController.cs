@@ -296,8 +296,8 @@ public class SummonImpController : MonoBehaviour, SpellController {
 		isImpLord = true;
 		GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 		impAnimator.SetTrigger ("ImpLordChange");
-		// Clearing the tag drops the imp's previous tag.
-		tag = null;
+		// Resetting to untagged drops the enemy imp tag, so the AI does not pick a lord again.
+		tag = "Untagged";
 		MonoBehaviour.print ("Haha - i become an imp lord !");
 	}
 

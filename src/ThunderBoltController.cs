@@ -24,9 +24,9 @@ public class ThunderBoltController : MonoBehaviour, SpellController {
     private AudioController audioController;
 
     /// <summary>
-    /// The layer index is read during construction.
+    /// The layer index is read at Start; Unity forbids NameToLayer during construction.
     /// </summary>
-    private int indexOfGroundLayer = LayerMask.NameToLayer("GroundLayer");
+    private int indexOfGroundLayer;
 
     private float spellDamage = 10f;
     private float spellStartForce = 400f;
@@ -39,6 +39,7 @@ public class ThunderBoltController : MonoBehaviour, SpellController {
     void Start()
     {
         audioController = GetComponent<AudioController>();
+        indexOfGroundLayer = LayerMask.NameToLayer("GroundLayer");
     }
 
     void OnCollisionEnter2D(Collision2D col)

@@ -9,8 +9,9 @@ public class TrapController : MonoBehaviour {
 		void OnTriggerStay2D(Collider2D col) {
 			if (col!=null){
 				// The trap is disabled while a spell whose name starts with spellToAvoidTrap stays
-				// inside it.
-				isActive= !(col.gameObject.name.StartsWith(spellToAvoidTrap));
+				// inside it; other colliders staying do not enable it again.
+				if (col.gameObject.name.StartsWith(spellToAvoidTrap))
+					isActive= false;
 			}
 		}
 		

@@ -28,6 +28,7 @@ public class WizardSlotController : MonoBehaviour {
 			else {
                 // No equipped item in this slot means it shows nothing.
                 spriteRenderer.sprite = null;
+                actualEquipedSprite = null;
 			}
 		}
 	}

@@ -100,7 +100,7 @@ namespace UnityEngine
             copy.transform.localRotation = source.transform.localRotation;
             if (source.transform is RectTransform rect) ((RectTransform)copy.transform).sizeDelta = rect.sizeDelta;
             foreach (Component component in source.components.Skip(1))
-                copies[component] = copy.Attach((Component)Activator.CreateInstance(component.GetType(), true));
+                copies[component] = copy.Attach(GameObject.Construct(component.GetType()));
             foreach (Transform child in source.transform.children)
             {
                 Transform childCopy = Copy(child.gameObject, copies).transform;

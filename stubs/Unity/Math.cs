@@ -105,6 +105,7 @@ namespace UnityEngine
     {
         public const float Rad2Deg = 57.29578f, Deg2Rad = 0.017453292f;
         public static float Abs(float f) => System.Math.Abs(f);
+        public static float Max(float a, float b) => System.Math.Max(a, b);
         public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
         public static float Sin(float f) => (float)System.Math.Sin(f);
         public static float Cos(float f) => (float)System.Math.Cos(f);

@@ -52,7 +52,9 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true, asset, keep;
-        public string tag = "Untagged";
+        private string tagName = "Untagged";
+        /// <summary>Like Unity, a tag cannot be set to null.</summary>
+        public string tag { get => tagName; set => tagName = value ?? throw new ArgumentNullException(nameof(tag)); }
         public int layer;
 
         public GameObject(string name, params Type[] componentTypes)
@@ -77,6 +79,17 @@ namespace UnityEngine
             if (!wasActive && activeInHierarchy && InScene) Scene.Wake(this);
         }
 
+        /// <summary>Set while a component's constructor and field initializers run, where Unity
+        /// forbids most of its API.</summary>
+        internal static bool constructing;
+
+        internal static Component Construct(Type type)
+        {
+            constructing = true;
+            try { return (Component)Activator.CreateInstance(type, true); }
+            finally { constructing = false; }
+        }
+
         internal Component Attach(Component component)
         {
             component.go = this;
@@ -88,7 +101,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            Component component = Attach((Component)Activator.CreateInstance(type, true));
+            Component component = Attach(Construct(type));
             if (InScene && activeInHierarchy) Scene.Awake(component);
             return component;
         }

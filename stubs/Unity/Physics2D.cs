@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics API (UnityEngine), not a physics engine: no simulation. Bodies keep
 // the velocity they are given, overlap queries test positions only, and the host delivers
 // collisions and triggers with SendMessage.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -52,7 +53,9 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };
-        public static int NameToLayer(string layerName) => EngineHost.layers.IndexOf(layerName);
+        public static int NameToLayer(string layerName) => GameObject.constructing
+            ? throw new InvalidOperationException("NameToLayer is not allowed to be called from a MonoBehaviour constructor")
+            : EngineHost.layers.IndexOf(layerName);
     }
 
     public static class Physics2D

@@ -29,6 +29,9 @@ namespace Game.Tests
             Assert.Equal(new[] { "FireBall", "IceRock", "SummonImp" }, Picks(scene.Ai));
             scene.Ai.SetAITactics(AITactics.ONLY_SUMMONING);
             Assert.Equal(new[] { null, "SummonImp" }, Picks(scene.Ai));
+            GameObject prefab = Spells.SummonImp(scene);
+            prefab.GetComponent<SummonImpController>().prepareSpell(prefab, scene.Enemy.GetWizard()).GetComponent<SummonImpController>().ChangeImpIntoLord(1);
+            Assert.Equal(new[] { null, "SummonImp" }, Picks(scene.Ai));
             Make("Imp").tag = "EnemyImp";
             Assert.Equal(new[] { "ImpLord", "SummonImp" }, Picks(scene.Ai));
         }
@@ -121,6 +124,7 @@ namespace Game.Tests
             Assert.Equal(AITactics.CASTING_AND_SUMMONING, scene.Ai.aiTactics);
 
             trap.SendMessage("OnTriggerStay2D", Make("ForceField(Clone)").AddComponent<BoxCollider2D>());
+            trap.SendMessage("OnTriggerStay2D", imp.GetComponent<Collider2D>());
             World.Run(3.1f);
             Assert.Equal(AITactics.CASTING_AND_SUMMONING, scene.Ai.aiTactics);
             Assert.Equal(new Vector2(-3.5f, 6), imp.GetComponent<Rigidbody2D>().velocity);

@@ -38,6 +38,19 @@ namespace Game.Tests
             EngineHost.RunFrame();
             Assert.Equal(CastingState.NOTCASTING, scene.Player.castingState);
             Assert.False(scene.BlackLayer.GetComponent<Animator>().GetBool("prepareCastingState"));
+
+            Vector2 start = new Vector2(200, 600);
+            EngineHost.SetTouches(DuelScene.Finger(TouchPhase.Began, start), DuelScene.Finger(TouchPhase.Began, start), DuelScene.Finger(TouchPhase.Began, start));
+            EngineHost.RunFrame();
+            EngineHost.SetTouches(DuelScene.Finger(TouchPhase.Began, start));
+            EngineHost.RunFrame();
+            EngineHost.SetTouches(DuelScene.Finger(TouchPhase.Canceled, start));
+            EngineHost.RunFrame();
+            Assert.Equal(CastingState.END, scene.Player.castingState);
+            World.Run(5.1f);
+            Assert.Empty(World.All<TrailRenderer>());
+            DuelScene.DrawSpell(DuelScene.Pattern("FireBall"));
+            Assert.Equal(CastingState.CASTING, scene.Player.castingState);
         }
 
         [Fact]

@@ -263,7 +263,6 @@ namespace Game.Tests
         {
             DuelScene scene = World.Duel();
             PinchZoom zoom = scene.Camera.gameObject.AddComponent<PinchZoom>();
-            zoom.maxYDownCamera = -6;
             EngineHost.RunFrame();
             Transform camera = scene.Camera.transform;
 

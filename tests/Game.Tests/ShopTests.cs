@@ -122,7 +122,12 @@ namespace Game.Tests
             WizardSlotController cloak = Slot("CloakSlot", "CloakGreen", "CloakPurple");
             WizardSlotController enemyCloak = Slot("EnemyCloakSlot", "CloakGreen");
             enemyCloak.IsEnemy = true;
+            WizardSlotController hat = Slot("HatSlot", "HatBlue");
+            hat.GetComponent<SpriteRenderer>().sprite = new Sprite { name = "SceneHat" };
             EngineHost.RunFrame();
+            hat.ShowItem(control.FindShopElementData("HatBlue"));
+            hat.BackToPreviousItem();
+            Assert.Null(hat.GetComponent<SpriteRenderer>().sprite);
 
             SpriteRenderer renderer = cloak.GetComponent<SpriteRenderer>();
             Assert.Equal("CloakGreenSprite", renderer.sprite.name);
@@ -149,13 +154,14 @@ namespace Game.Tests
             all.ActivateButtonElement();
             Assert.Equal(0, all.TouchScrollController.targetValue);
             element.ShowAllElements();
-            Assert.True(next.GetBool("Hide"));
-            Assert.False(element.ShopElement.activeSelf);
-            element.HideNextButtonShopElement();
+            Assert.False(next.GetBool("Hide"));
             Assert.True(element.ShopElement.activeSelf);
             next.stateName = "ButtonShopElementHide";
             element.ShowNextButtonShopElement();
             Assert.True(next.GetBool("Show"));
+            element.HideNextButtonShopElement();
+            Assert.True(next.GetBool("Hide"));
+            Assert.False(element.ShopElement.activeSelf);
 
             all.BackToMainShopMenu();
             Assert.Equal(0.6f, all.TouchScrollController.targetValue);

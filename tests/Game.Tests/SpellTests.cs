@@ -171,6 +171,9 @@ namespace Game.Tests
             SummonImpController imp = World.All<SummonImpController>().Single();
             Assert.Equal((Color)new Color32(186, 73, 0, 255), imp.spriteRenderer.color);
             Spells.Ground(scene, imp.GroundCheckPosition.position);
+            scene.Control.GameSettings.soundFx = 0.5f;
+            for (int i = 0; i < 100; i++) imp.ImpEventHandler.PlayAudioWithChance(0);
+            Assert.Equal(0.5f, imp.ImpEventHandler.GetComponent<AudioSource>().volume);
             World.Run(2.3f);
             Assert.True(imp.impAnimator.GetBool("IsMoving"));
             Assert.Equal(new Vector2(3.5f, 6), imp.rigidbody2D.velocity);
