@@ -32,9 +32,9 @@ public class ImpLordMagicHealController : MonoBehaviour {
                         i.GetComponent<HealthBarController>().HealWizard(amountOfHeal);
                     }
 
-                    // The flag is set inside the loop but the loop is not left, so every match in
-                    // this same scan is still healed.
+                    // Only the first match of the scan is healed.
                     objectHealed = true;
+                    break;
 				}	
 			}
 		}

@@ -27,8 +27,9 @@ public class SpellScaleCompresion : MonoBehaviour {
 				scale.y  +=DecreaseValuePerFrame;	
 			};
 			this.transform.localScale = scale;				
-			// Only the x axis is tested; once it is within 0.01 of zero the object is destroyed.
-			if (Mathf.Abs (this.transform.localScale.x) < 0.01) {
+			// Only the x axis is tested; once it is within 0.01, or one step, of zero the object is
+			// destroyed.
+			if (Mathf.Abs (this.transform.localScale.x) < Mathf.Max (0.01f, DecreaseValuePerFrame)) {
 				Destroy (this.gameObject);
 			}
 		} else {

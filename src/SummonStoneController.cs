@@ -108,12 +108,12 @@ public class SummonStoneController : MonoBehaviour, SpellController {
 
     public void cast(Vector3 touchPositionInWorld)
     {
-        // The drop point is pulled back along the facing direction so it lies at most
+        // The drop point is pulled back toward the stone so it lies at most
         // spellMaximumDistanceToCast from the stone in x.
         float d = Mathf.Abs(touchPositionInWorld.x - transform.position.x);
         if (d > spellMaximumDistanceToCast)
         {
-            touchPositionInWorld.x -= (transform.localScale.x > 0 ? 1 : -1) * (d - spellMaximumDistanceToCast);
+            touchPositionInWorld.x -= (touchPositionInWorld.x > transform.position.x ? 1 : -1) * (d - spellMaximumDistanceToCast);
         }
         placeToDropStone = touchPositionInWorld;
         animatorSummonStone.SetBool(IS_CASTED, true);
