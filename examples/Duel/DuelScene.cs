@@ -254,8 +254,8 @@ public class DuelScene
         new Touch { phase = phase, position = position, tapCount = 1 };
 
     /// <summary>Three fingers start the incantation, then one finger draws the pattern, a frame a
-    /// point, and lifts.</summary>
-    public static void DrawSpell(Vector3[] pattern, float frame = 0.02f)
+    /// point, and lifts (or the system cancels the touch).</summary>
+    public static void DrawSpell(Vector3[] pattern, float frame = 0.02f, TouchPhase lift = TouchPhase.Ended)
     {
         Vector2 start = new Vector2(200, 600);
         EngineHost.SetTouches(Finger(TouchPhase.Began, start), Finger(TouchPhase.Began, start), Finger(TouchPhase.Began, start));
@@ -265,7 +265,7 @@ public class DuelScene
             EngineHost.SetTouches(Finger(i == 0 ? TouchPhase.Began : TouchPhase.Moved, start + (Vector2)pattern[i] * PixelsPerPatternUnit));
             EngineHost.RunFrame(frame);
         }
-        EngineHost.SetTouches(Finger(TouchPhase.Ended, start + (Vector2)pattern[pattern.Length - 1] * PixelsPerPatternUnit));
+        EngineHost.SetTouches(Finger(lift, start + (Vector2)pattern[pattern.Length - 1] * PixelsPerPatternUnit));
         EngineHost.RunFrame(frame);
     }
 

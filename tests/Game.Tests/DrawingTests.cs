@@ -39,13 +39,7 @@ namespace Game.Tests
             Assert.Equal(CastingState.NOTCASTING, scene.Player.castingState);
             Assert.False(scene.BlackLayer.GetComponent<Animator>().GetBool("prepareCastingState"));
 
-            Vector2 start = new Vector2(200, 600);
-            EngineHost.SetTouches(DuelScene.Finger(TouchPhase.Began, start), DuelScene.Finger(TouchPhase.Began, start), DuelScene.Finger(TouchPhase.Began, start));
-            EngineHost.RunFrame();
-            EngineHost.SetTouches(DuelScene.Finger(TouchPhase.Began, start));
-            EngineHost.RunFrame();
-            EngineHost.SetTouches(DuelScene.Finger(TouchPhase.Canceled, start));
-            EngineHost.RunFrame();
+            DuelScene.DrawSpell(new[] { Vector3.zero }, lift: TouchPhase.Canceled);
             Assert.Equal(CastingState.END, scene.Player.castingState);
             World.Run(5.1f);
             Assert.Empty(World.All<TrailRenderer>());
