@@ -54,8 +54,7 @@ public class ArcaneSingleShotController : MonoBehaviour
 			gameObjectCollied.GetComponent<TowerController>().DamageTowerWizard(spellDamage);
 			this.InitFloatingPoints(col.contacts[0].point);
 		} else if (gameObjectCollied.name.Contains("(Clone)")) {
-			string clEnEn = gameObjectCollied.name;
-			SpellController collidedSpellController = (SpellController)gameObjectCollied.GetComponent(clEnEn.Replace("(Clone)","Controller"));
+			SpellController collidedSpellController = (SpellController)gameObjectCollied.GetComponent(gameObjectCollied.name.Replace("(Clone)","Controller"));
 			collidedSpellController.Damage(spellDamage);
 			this.InitFloatingPoints(col.contacts[0].point);
 		}

@@ -76,8 +76,7 @@ public class FireBallController : MonoBehaviour, SpellController {
 			gameObjectCollied.GetComponent<TowerController>().DamageTowerWizard(this.spellDamage);
 			this.InitFloatingPoints(col.contacts[0].point);
 		} else if (gameObjectCollied.name.Contains("(Clone)")) {
-			string clEnEn = gameObjectCollied.name;
-			SpellController collidedSpellController = (SpellController)gameObjectCollied.GetComponent(clEnEn.Replace("(Clone)","Controller"));
+			SpellController collidedSpellController = (SpellController)gameObjectCollied.GetComponent(gameObjectCollied.name.Replace("(Clone)","Controller"));
 			collidedSpellController.Damage(this.spellDamage);
 			this.InitFloatingPoints(col.contacts[0].point);
 		}

@@ -57,9 +57,8 @@ public class FireTrapSingleController : MonoBehaviour {
 		
 	private void DamageObjectsInArea() {
 		Collider2D[] collidersInRangeOfAction = Physics2D.OverlapCircleAll(this.transform.position, this.radiusOfEffect, this.SpellLayers);
-		int iter = 0;
 		bool effectCreated = false;
-		for (iter = 0; iter < collidersInRangeOfAction.Length; iter++) {
+		for (int iter = 0; iter < collidersInRangeOfAction.Length; iter++) {
 			GameObject gameObjectCollider = collidersInRangeOfAction[iter].gameObject;
 			// Points and sound play at most once per tick, and only when a mirrored (enemy-side)
 			// collider is in range.
@@ -99,10 +98,9 @@ public class FireTrapSingleController : MonoBehaviour {
 		} else if (collidedGameObject.name.StartsWith("TowerWizard")){
 			collidedGameObject.GetComponent<TowerController>().DamageTowerWizard(this.SpellDamage);
 		} else if (collidedGameObject.name.Contains("(Clone)")) {
-			string clEnEn = collidedGameObject.name;
 			// The controller name comes from the object name with "(Clone)" swapped for
 			// "Controller"; the same null risk applies as in the other spells.
-			SpellController collidedSpellController = (SpellController)collidedGameObject.GetComponent(clEnEn.Replace("(Clone)","Controller"));
+			SpellController collidedSpellController = (SpellController)collidedGameObject.GetComponent(collidedGameObject.name.Replace("(Clone)","Controller"));
 			collidedSpellController.Damage(this.SpellDamage);
 		}
 	}

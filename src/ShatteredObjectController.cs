@@ -17,8 +17,8 @@ public class ShatteredObjectController : MonoBehaviour {
 			//Removes collider
 			Destroy(this.collider2D);
 			//Sets explodeFrom direction depending on the point of the collision
-			Vector3 collisionPoint = transform.InverseTransformPoint((Vector3) collision.contacts[0].point);
-			shatterController.explodeFrom = (Vector2) collisionPoint;
+			Vector3 collisionPoint = transform.InverseTransformPoint(collision.contacts[0].point);
+			shatterController.explodeFrom = collisionPoint;
 			shatterController.shatter();
 			//Only if the game object that collides with is a player's spell
 			bool isPlayerSpell =  (collision.gameObject.transform.lossyScale.x > 0)?true:false ;

@@ -87,16 +87,15 @@ public class SpellFinder
 	}
 	
 	private static Vector3 ProjectPointLine(Vector3 point, Vector3 lineStart, Vector3 lineEnd) {
-		Vector3 rhs = point - lineStart;
-		Vector3 vector2 = lineEnd - lineStart;
-		float magnitude = vector2.magnitude;
-		Vector3 lhs = vector2;
+		Vector3 pointFromLineStart = point - lineStart;
+		Vector3 lineDirection = lineEnd - lineStart;
+		float magnitude = lineDirection.magnitude;
 		// Avoids dividing by zero when both segment ends coincide.
 		if (magnitude > 1E-06f) {
-			lhs /= magnitude;
+			lineDirection /= magnitude;
 		}
-		float num2 = Mathf.Clamp (Vector3.Dot (lhs, rhs), 0f, magnitude);
-		return (lineStart + ((Vector3)(lhs * num2)));
+		float distanceAlongLine = Mathf.Clamp (Vector3.Dot (lineDirection, pointFromLineStart), 0f, magnitude);
+		return lineStart + lineDirection * distanceAlongLine;
 	}
 	
 	
