@@ -12,12 +12,12 @@ public class AreaSlidingController : MonoBehaviour {
 		// The scrollbar value from 0 to 1 maps linearly between min and max; with min 0, max 200
 		// and value 0.25 the position is 50.
 		float newPositionIndex = minPositionSlide + ScrollBarForAreaSliding.value * (maxPositionSlide - minPositionSlide);
-		Vector3 x = Descriptions.transform.localPosition;
+		Vector3 position = Descriptions.transform.localPosition;
 		if(!IsVerticalSlide)
-			x.x = newPositionIndex;
+			position.x = newPositionIndex;
 		else{
-			x.y = newPositionIndex;
+			position.y = newPositionIndex;
 		}
-		Descriptions.transform.localPosition = x;
+		Descriptions.transform.localPosition = position;
 	}
 }

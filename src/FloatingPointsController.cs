@@ -19,9 +19,9 @@ public class FloatingPointsController : MonoBehaviour {
 	}
 
 	public void ChangeTextOrientation(){
-		Vector3 valueAbstractor = PointsTextMesh.transform.localScale;
-		valueAbstractor.x *= -1;
-		PointsTextMesh.transform.localScale = valueAbstractor;
+		Vector3 textScale = PointsTextMesh.transform.localScale;
+		textScale.x *= -1;
+		PointsTextMesh.transform.localScale = textScale;
 	}
 
 	/// <summary>

@@ -48,13 +48,13 @@ public class IceRockController : MonoBehaviour, SpellController {
 
 	private void DamageObjectsInArea(){
 		// Every collider in range counts, including the rock itself and the caster.
-		Collider2D[] gameObjects = Physics2D.OverlapCircleAll (transform.position, radiusOfEffect);
-		for (int i=0; i<gameObjects.Length; i++) {
+		Collider2D[] collidersInRange = Physics2D.OverlapCircleAll (transform.position, radiusOfEffect);
+		for (int i=0; i<collidersInRange.Length; i++) {
 			// Points are shown once per explosion, and only when something is in range.
 			if (i == 0) {
 				InitFloatingPoints (transform.localPosition);
 			}
-			GameObject collidedGameObject = gameObjects[i].gameObject;
+			GameObject collidedGameObject = collidersInRange[i].gameObject;
 			// Each object is damaged once per rock, even if it has several colliders or the rock
 			// collides again.
 			if (!gameObjectsInAreaAlreadyDamaged.Contains(collidedGameObject)){

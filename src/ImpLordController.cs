@@ -36,17 +36,17 @@ public class ImpLordController : MonoBehaviour, SpellController {
 
 	public void CastSpellOnChosenPlace(){
 		// Only colliders on the imp layer within the radius are searched.
-		Collider2D[] gameObjects = Physics2D.OverlapCircleAll (placeToCastSpell, radiusOfEffect, ImpSpellLayer);
-		foreach (Collider2D gameObject in gameObjects) {
+		Collider2D[] collidersInRange = Physics2D.OverlapCircleAll (placeToCastSpell, radiusOfEffect, ImpSpellLayer);
+		foreach (Collider2D colliderInRange in collidersInRange) {
 			// Exact name match: only an imp spawned from the prefab qualifies, and only the first
 			// one found is changed.
-			if(gameObject.gameObject.name.Equals("SummonImp(Clone)")){
-				gameObject.gameObject.GetComponent<SummonImpController>().ChangeImpIntoLord(spellLevel);
-				placeToCastSpell.x = gameObject.gameObject.transform.position.x;
-				placeToCastSpell.y = gameObject.gameObject.transform.position.y;
+			if(colliderInRange.gameObject.name.Equals("SummonImp(Clone)")){
+				colliderInRange.gameObject.GetComponent<SummonImpController>().ChangeImpIntoLord(spellLevel);
+				placeToCastSpell.x = colliderInRange.gameObject.transform.position.x;
+				placeToCastSpell.y = colliderInRange.gameObject.transform.position.y;
 				// The spell attaches to the imp's fourth child and follows it; the imp must have
 				// at least four children.
-				transform.SetParent(gameObject.gameObject.transform.GetChild(3));
+				transform.SetParent(colliderInRange.gameObject.transform.GetChild(3));
 				break;
 			}
 		}

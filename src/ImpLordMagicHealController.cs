@@ -18,18 +18,18 @@ public class ImpLordMagicHealController : MonoBehaviour {
 		// Once one target is healed, later physics steps scan nothing, so a single cast never
 		// heals twice.
 		if (!objectHealed) {
-			Collider2D[] allObject = Physics2D.OverlapCircleAll (transform.position, radius, LayersToCheck);
+			Collider2D[] collidersInRange = Physics2D.OverlapCircleAll (transform.position, radius, LayersToCheck);
 		
-			foreach (Collider2D i in allObject) {
-				if (i.name.Equals ("SummonImp(Clone)") || i.name.Equals("wizardPlayer") || i.name.Equals("wizardEnemy")) {
-                    if (i.name.Equals("SummonImp(Clone)"))
+			foreach (Collider2D colliderInRange in collidersInRange) {
+				if (colliderInRange.name.Equals ("SummonImp(Clone)") || colliderInRange.name.Equals("wizardPlayer") || colliderInRange.name.Equals("wizardEnemy")) {
+                    if (colliderInRange.name.Equals("SummonImp(Clone)"))
                     {
-                        i.GetComponent<SummonImpController>().HealImp(amountOfHeal);
+                        colliderInRange.GetComponent<SummonImpController>().HealImp(amountOfHeal);
 
                     }
-                    else if (i.name.Equals("wizardPlayer") || i.name.Equals("wizardEnemy") )
+                    else if (colliderInRange.name.Equals("wizardPlayer") || colliderInRange.name.Equals("wizardEnemy") )
                     {
-                        i.GetComponent<HealthBarController>().HealWizard(amountOfHeal);
+                        colliderInRange.GetComponent<HealthBarController>().HealWizard(amountOfHeal);
                     }
 
                     // Only the first match of the scan is healed.

@@ -62,10 +62,10 @@ public class NotificationController : MonoBehaviour {
 			
 			if(spellIcon!= null){
 				GameObject createdImage = (GameObject)GameObject.Instantiate(spellIcon);
-				Transform secondChild = createdImage.transform;
-				secondChild.SetParent(rectTransform_notificationTitle);
-				secondChild.localScale = Vector3.one;
-				secondChild.localPosition = Vector3.zero;
+				Transform iconTransform = createdImage.transform;
+				iconTransform.SetParent(rectTransform_notificationTitle);
+				iconTransform.localScale = Vector3.one;
+				iconTransform.localPosition = Vector3.zero;
 			}
 			
 			numberOfSpellNotification++;
@@ -73,9 +73,9 @@ public class NotificationController : MonoBehaviour {
 	}
 
 	private GameObject findIcon(string spellIconName){
-		foreach(GameObject gameObject in SpellsIcons){
-			if(gameObject.name.Equals(spellIconName)){
-				return gameObject;
+		foreach(GameObject icon in SpellsIcons){
+			if(icon.name.Equals(spellIconName)){
+				return icon;
 			}
 		}
 		return null;

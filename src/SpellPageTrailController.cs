@@ -8,8 +8,8 @@ public class SpellPageTrailController : MonoBehaviour {
 	//scaled from 0 to 1 it results in bad drawing, wherefore the factorScale is
 	//quite big number
 	private int factorScale = 17;
-	//Magnitude of difference between two vectors
-	private float scaleFactor = 10f;
+	//Largest distance the trail moves in one frame
+	private float distancePerFrame = 10f;
 	//Checks if the spell page should destroy itself after finishing drawing
 	//it is here to check out if the game is in the scene or on the prefab
 	private bool flagToDestroy = true ;
@@ -29,18 +29,18 @@ public class SpellPageTrailController : MonoBehaviour {
 			
 			// Pattern points are multiplied by factorScale so a 0 to 1 pattern covers a visible
 			// distance.
-			Vector3 magnirudeDifferenceBetween = trailSpell[indexOfpointTrail + 1] * factorScale;
+			Vector3 nextPoint = trailSpell[indexOfpointTrail + 1] * factorScale;
 			
-			// Each frame moves at most scaleFactor units toward the target; Lerp clamps t at 1, so
-			// the last step lands exactly on it. With a gap of 40, t is 0.25 and the move is 10
+			// Each frame moves at most distancePerFrame units toward the target; Lerp clamps t at 1,
+			// so the last step lands exactly on it. With a gap of 40, t is 0.25 and the move is 10
 			// units.
-			Vector3 resultVector = Vector3.Lerp(startVector, magnirudeDifferenceBetween, scaleFactor / (startVector - magnirudeDifferenceBetween).magnitude);
+			Vector3 resultVector = Vector3.Lerp(startVector, nextPoint, distancePerFrame / (startVector - nextPoint).magnitude);
 			
 			transform.localPosition = resultVector;
 			
 			// The next point is taken only after an exact landing, which the clamped Lerp
 			// provides.
-			if(resultVector.Equals(magnirudeDifferenceBetween)){
+			if(resultVector.Equals(nextPoint)){
 				indexOfpointTrail++;
 			}
 		}else if(flagToDestroy){

@@ -84,12 +84,12 @@ public class SummonImpController : MonoBehaviour, SpellController {
 			enemy = null;
 			return;
 		}
-		GameObject gameObject = other.gameObject;
+		GameObject otherObject = other.gameObject;
 		// Any spawned object or tower in the trigger becomes the target, including friendly ones
 		// whose name matches.
-		if (gameObject.name.Contains ("(Clone)") || gameObject.name.Contains ("TowerWizard")) {
+		if (otherObject.name.Contains ("(Clone)") || otherObject.name.Contains ("TowerWizard")) {
 			enemySpotted = true;
-			enemy = gameObject;
+			enemy = otherObject;
 		}
 	}
 

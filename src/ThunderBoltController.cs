@@ -195,9 +195,9 @@ public class ThunderBoltController : MonoBehaviour, SpellController {
         }
         else {
 
-            Collider2D[] gameObjects = Physics2D.OverlapCircleAll(transform.position, radiusOfSearchObject, whatIsEnemy);
+            Collider2D[] collidersInRange = Physics2D.OverlapCircleAll(transform.position, radiusOfSearchObject, whatIsEnemy);
             bool isLastObject = true;
-            foreach (Collider2D collider in gameObjects)
+            foreach (Collider2D collider in collidersInRange)
             {
                 GameObject nextGameObject = collider.gameObject;
                 // The first collider found that is neither the bolt nor the last target is chosen;

@@ -54,12 +54,12 @@ public class TitleShatterController : MonoBehaviour {
 
 		//Setting velocity for every object, seting bigger velocity factor for object in the the mid
 		foreach (var keyValue in startingPositions) {
-			Transform transform = this.transform.GetChild(keyValue.Key);
+			Transform letter = transform.GetChild(keyValue.Key);
 
 		
 			// Velocity is proportional to the remaining distance, so every letter is set to cover
 			// the same fraction of its path per second.
-			transform.rigidbody2D.velocity = (Vector2) (keyValue.Value - transform.localPosition ) * (SpeedFactor + accelerationIncremental );
+			letter.rigidbody2D.velocity = (keyValue.Value - letter.localPosition ) * (SpeedFactor + accelerationIncremental );
 			if(counter < startingPositions.Count() / 2)
 				accelerationIncremental += Acceleration;
 			else
@@ -78,18 +78,18 @@ public class TitleShatterController : MonoBehaviour {
 		// letters that overshot or never came within MinimumXToMatch.
 		if(period >=2.5f){ 
 			foreach (var keyValue in startingPositions) {
-				Transform transform = this.transform.GetChild(keyValue.Key);
-				transform.localPosition = keyValue.Value;
-				transform.rigidbody2D.velocity = Vector2.zero;
+				Transform letter = transform.GetChild(keyValue.Key);
+				letter.localPosition = keyValue.Value;
+				letter.rigidbody2D.velocity = Vector2.zero;
 			}
 		}else{
 			period += Time.deltaTime;
 			foreach(var keyValue in startingPositions){
-				Transform transform = this.transform.GetChild(keyValue.Key);
+				Transform letter = transform.GetChild(keyValue.Key);
 				// Only x is checked; y is snapped to the target at the same moment.
-				if(Mathf.Abs(transform.localPosition.x - keyValue.Value.x) < MinimumXToMatch){
-					transform.localPosition = keyValue.Value;
-					transform.rigidbody2D.velocity = Vector2.zero;
+				if(Mathf.Abs(letter.localPosition.x - keyValue.Value.x) < MinimumXToMatch){
+					letter.localPosition = keyValue.Value;
+					letter.rigidbody2D.velocity = Vector2.zero;
 				}
 			}
 		}
