@@ -80,8 +80,7 @@ public class IceRockController : MonoBehaviour, SpellController {
 		} else if (collidedGameObject.name.StartsWith ("TowerWizard")) {
 			collidedGameObject.GetComponent<TowerController> ().DamageTowerWizard (spellDamage);
 		} else if (collidedGameObject.name.Contains ("(Clone)")) {
-			string spellNameToConvert = collidedGameObject.name;
-			SpellController controllerSpell = (SpellController) collidedGameObject.GetComponent(spellNameToConvert.Replace("(Clone)", "Controller"));
+			SpellController controllerSpell = (SpellController) collidedGameObject.GetComponent(collidedGameObject.name.Replace("(Clone)", "Controller"));
 			controllerSpell.Damage (spellDamage);
 		} else if (collidedGameObject.name.StartsWith ("Shattred")) {
 			ShatteredObjectController shattred = collidedGameObject.GetComponent<ShatteredObjectController> ();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Linq;
-using Keywords = System.String;
 using System;
 
 /// <summary>
@@ -48,8 +47,7 @@ public class ImpLordMagicAttackController : MonoBehaviour {
 			collidedGameObject.GetComponent<TowerController> ().DamageTowerWizard (spellDamage);
 			InitFloatingPoints(col.contacts[0].point);
 		} else if (collidedGameObject.name.Contains ("(Clone)")) {
-			string spellNameToConvert = collidedGameObject.name;
-			SpellController controllerSpell = (SpellController) collidedGameObject.GetComponent(spellNameToConvert.Replace("(Clone)", "Controller"));
+			SpellController controllerSpell = (SpellController) collidedGameObject.GetComponent(collidedGameObject.name.Replace("(Clone)", "Controller"));
 			controllerSpell.Damage (spellDamage);
 			InitFloatingPoints(col.contacts[0].point);
 		}

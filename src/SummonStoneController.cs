@@ -78,10 +78,9 @@ public class SummonStoneController : MonoBehaviour, SpellController {
         }
         else if (collidedGameObject.name.Contains("(Clone)"))
         {
-            string spellControllerName = collidedGameObject.name;
 			// A spawned spell's controller is found by name, so "X(Clone)" must carry a component
 			// named "XController" that implements SpellController.
-			SpellController spellController = (SpellController)collidedGameObject.GetComponent(spellControllerName.Replace("(Clone)", "Controller"));
+			SpellController spellController = (SpellController)collidedGameObject.GetComponent(collidedGameObject.name.Replace("(Clone)", "Controller"));
             spellController.Damage(damage);
         }
     }

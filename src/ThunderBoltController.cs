@@ -95,8 +95,7 @@ public class ThunderBoltController : MonoBehaviour, SpellController {
         }
         else if (collidedGameObject.name.Contains("(Clone)"))
         {
-            string spellControllerName = collidedGameObject.name;
-			SpellController spellController = (SpellController)collidedGameObject.GetComponent(spellControllerName.Replace("(Clone)", "Controller"));
+			SpellController spellController = (SpellController)collidedGameObject.GetComponent(collidedGameObject.name.Replace("(Clone)", "Controller"));
             spellController.Damage(spellDamage);
             InitFloatingPoints(col.contacts[0].point);
         }
