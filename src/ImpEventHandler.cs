@@ -1,5 +1,4 @@
 using UnityEngine;
-using Keywords = System.String; 
 
 /// <summary>
 /// Relay for imp animation events, plus body colour and sound.

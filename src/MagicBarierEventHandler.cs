@@ -1,5 +1,4 @@
 using UnityEngine;
-using Keywords = System.String; 
 using System;
 
 /// <summary>
